@@ -1,0 +1,90 @@
+namespace SyveRio.Views
+{
+    using System;
+    using Com.Evletro.Common.Efa.Basic;
+    using Com.Evletro.Common.Extensions;
+    using Com.Evletro.Common.Publication.Views;
+    using Com.Evletro.Common.Util;
+    using Com.Evletro.Common.Views;
+    using Com.Evletro.Companion.Efa.Basic;
+    using Com.Evletro.Companion.Efa.Util;
+    using Com.Evletro.Companion.Efa.Views.Departures;
+    using Com.Evletro.Companion.Language;
+    using Com.Evletro.Companion.ViewModels.Departures;
+    using Xamarin.Forms;
+
+    public class RalsatoDepartureDetailContentView : DepartureDetailContentView
+    {
+        private Xamarin.Forms.FormattedString FormattedString = new Xamarin.Forms.FormattedString();
+        public RalsatoDepartureDetailContentView(Departure departure) : base(departure)
+        {
+        }
+
+        protected override View GetStopLabel()
+        {
+            Label stopLabel = (Label)base.GetStopLabel();
+            // Names with at least one comma get formatted spans; a name without a comma is shown
+            // as plain text.
+            if (_currentOdv.FullName.Split(',').Length >=2)
+            {
+                // Example: "Main St, Central, Townville" splits into three parts. The first is
+                // bold, the middle is black and the last is grey.
+                var locationFullName = _currentOdv.FullName.Split(',');
+                GetlocationFullName(locationFullName);
+                stopLabel.FormattedText = FormattedString;
+            }
+            else
+            {
+                stopLabel.Text = _currentOdv.FullName;
+            }
+
+
+            return stopLabel;
+        }
+
+        private void GetlocationFullName(string[] locationFullName)
+        {
+            // A fresh FormattedString is built on every call, so spans from an earlier call are
+            // never appended twice.
+            FormattedString = new FormattedString();
+            // Only two or three parts are styled. With four or more parts no spans are added, and
+            // the label gets an empty formatted text.
+            if (locationFullName.Length == 2)
+            {
+                for(int i =0;i <= locationFullName.Length -1; i++)
+                {
+                    if (i == 0)
+                    {
+                        // The comma removed by Split is put back after the bold part. Any leading
+                        // space from the source is kept in the following part.
+                        FormattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold });
+                    }
+                    else if (i == 1)
+                    {
+                        FormattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
+                    }
+                   
+                }
+            }
+            else if (locationFullName.Length == 3)
+            {
+                for (int i = 0; i <= locationFullName.Length - 1; i++)
+                {
+                    if (i == 0)
+                    {
+                        FormattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black,FontAttributes = FontAttributes.Bold });
+                    }
+                    else if(i ==1)
+                    {
+                        FormattedString.Spans.Add(new Span { Text = locationFullName[i] + ", ", ForegroundColor = Color.Black });
+                    }else if (i == 2)
+                    {
+                        // The last part is greyed as the locality.
+                        FormattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
+                    }
+                }
+            }
+
+        }
+    }
+}
