@@ -9,7 +9,6 @@ using Com.Evletro.Common.Profile.File;
 
 namespace VelnoLin
 {
-    [XamlFilePathAttribute("App.xaml")]
     public partial class App : Application, IEvletroBaseApplication
     {
         private BaseApplicationHelper _baseApplicationHelper;

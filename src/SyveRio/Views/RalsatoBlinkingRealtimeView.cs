@@ -1,7 +1,6 @@
 namespace SyveRio.Views
 {
     using Com.Evletro.Common.Efa.Views.Geometry;
-    using Com.Evletro.Common.Publication.Views;
     using Com.Evletro.Common.Util.Helpers;
     using Com.Evletro.Common.Views;
     using Xamarin.Forms;
@@ -48,7 +47,7 @@ namespace SyveRio.Views
 
         public static View getBlinkingRealtimeDot()
         {
-            var blinkingRealtimeDot = new MentzGeometry
+            var blinkingRealtimeDot = new EvletroGeometry
             {
                 WidthRequest = 10,
                 HeightRequest = 10,
@@ -57,7 +56,7 @@ namespace SyveRio.Views
 
             //Circle shape
             blinkingRealtimeDot.AddGeometry(
-                new MentzCircle(blinkingRealtimeDot, 5, 5, 5, Color.Blue));
+                new EvletroCircle(blinkingRealtimeDot, 5, 5, 5, Color.Blue));
 
             //Animation
             bool animate = true;

@@ -3,13 +3,9 @@ namespace SyveRio.Views
     using System;
     using Com.Evletro.Common.Efa.Basic;
     using Com.Evletro.Common.Extensions;
-    using Com.Evletro.Common.Publication.Views;
     using Com.Evletro.Common.Util;
     using Com.Evletro.Common.Views;
-    using Com.Evletro.Companion.Efa.Basic;
-    using Com.Evletro.Companion.Efa.Util;
     using Com.Evletro.Companion.Efa.Views.Departures;
-    using Com.Evletro.Companion.Language;
     using Com.Evletro.Companion.ViewModels.Departures;
     using Xamarin.Forms;
 

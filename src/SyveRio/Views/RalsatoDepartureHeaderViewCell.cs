@@ -1,7 +1,5 @@
 using Com.Evletro.Common.Extensions;
-using Com.Evletro.Common.Resources;
 using Com.Evletro.Common.Views;
-using Com.Evletro.Common.Views.CustomViews;
 using Com.Evletro.Companion.Efa.Views.Departures;
 using Xamarin.Forms;
 
@@ -52,7 +50,7 @@ namespace SyveRio.Views
                 Style = Application.Current.Resources["LabelLargeStyle"] as Style
             };
             destinationLabel.SetAutomationProperties("DepartureHeaderViewCell.Label.PointName");
-            destinationLabel.SetBinding(Label.TextProperty, "Header.PointNameWithPlatecode");
+            destinationLabel.SetBinding(Label.TextProperty, "Header.PointNameWithPlateCode");
             content.Children.Add(destinationLabel);
 
             Label distanceLabel = new Label

@@ -2,21 +2,13 @@ namespace SyveRio.Views
 {
     using System;
     using Com.Evletro.Common.Efa.Commands;
-    using Com.Evletro.Common.Efa.Publication.FileReader;
-    using Com.Evletro.Common.Efa.Publication.Menu;
-    using Com.Evletro.Common.Efa.Publication.Pattern;
+    using Com.Evletro.Common.Extensions;
     using Com.Evletro.Common.Efa.Responses;
-    using Com.Evletro.Common.Efa.Util;
-    using Com.Evletro.Common.Efa.Util.Images;
     using Com.Evletro.Common.Efa.Views;
-    using Com.Evletro.Common.Efa.Views.Departures;
-    using Com.Evletro.Common.Publication.Views;
     using Com.Evletro.Common.Util;
     using Com.Evletro.Common.Util.Helpers;
     using Com.Evletro.Common.Views;
-    using Com.Evletro.Companion.Efa.Util;
     using Com.Evletro.Companion.Efa.Views.Departures;
-    using Com.Evletro.Companion.Util.Helpers;
     using Com.Evletro.Companion.ViewModels.Departures;
     using SkiaSharp;
     using Xamarin.Forms;
@@ -102,7 +94,7 @@ namespace SyveRio.Views
                     HeightRequest = 20,
                     WidthRequest = 20,
                     VerticalOptions = LayoutOptions.Center,
-                    Margin = MentzThickness.Thickness(10, 0, 10, 0),
+                    Margin = EvletroThickness.Thickness(10, 0, 10, 0),
                     IsOpaque = true
                 };
                 // The arrow image and text come from MoreViewArrowImageSource and MoreViewLabel on
@@ -113,7 +105,7 @@ namespace SyveRio.Views
                 {
                     VerticalOptions = LayoutOptions.Start,
                     Style = Application.Current.Resources["LabelMediumStyle"] as Style,
-                    Margin = MentzThickness.Thickness(0, 4, 0, 0),
+                    Margin = EvletroThickness.Thickness(0, 4, 0, 0),
                     LineBreakMode = LineBreakMode.WordWrap
                 };
                 label.SetBinding(Label.TextProperty, "MoreViewLabel");
@@ -144,7 +136,7 @@ namespace SyveRio.Views
                 HeightRequest = 20,
                 Style = Application.Current.Resources["LabelMediumStyle"] as Style,
                 LineBreakMode = LineBreakMode.WordWrap,
-                Margin = MentzThickness.Thickness(5, 5, 10, 0),
+                Margin = EvletroThickness.Thickness(5, 5, 10, 0),
             };
 
             // RelativeDepartureTime holds the minutes until departure, shown right-aligned in the
@@ -161,7 +153,7 @@ namespace SyveRio.Views
         /// </summary>
         protected override Grid GetLineView()
         {
-            var lineView = new Grid { Margin = MentzThickness.Thickness(5, 5, 5, 5) };
+            var lineView = new Grid { Margin = EvletroThickness.Thickness(5, 5, 5, 5) };
 
             lineView.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Auto) });
             lineView.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
@@ -182,7 +174,7 @@ namespace SyveRio.Views
             // direction and  platform layout
             var directionLayout = new Grid
             {
-                Margin = MentzThickness.Thickness(0, 0, 0, 4),
+                Margin = EvletroThickness.Thickness(0, 0, 0, 4),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Fill,
             };
@@ -258,7 +250,7 @@ namespace SyveRio.Views
 
         protected override View GetTimeView()
         {
-            var stackLayout = new StackLayout { Margin = MentzThickness.Thickness(10, 5, 5, 5), VerticalOptions = LayoutOptions.FillAndExpand };
+            var stackLayout = new StackLayout { Margin = EvletroThickness.Thickness(10, 5, 5, 5), VerticalOptions = LayoutOptions.FillAndExpand };
             var label = new Label
             {
                 HorizontalOptions = LayoutOptions.Fill,

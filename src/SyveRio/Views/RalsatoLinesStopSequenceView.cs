@@ -2,9 +2,7 @@ using Com.Evletro.Common.Extensions;
 using Com.Evletro.Common.Util;
 using Com.Evletro.Common.Util.Helpers;
 using Com.Evletro.Common.Views;
-using Com.Evletro.Companion.Efa.Helpers;
-using Com.Evletro.Companion.Efa.Views;
-using Mentz.Companion.Efa.Views.Lines;
+using Com.Evletro.Companion.Efa.Views.Lines;
 using Com.Evletro.Companion.Efa.Views.Point;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -75,7 +73,7 @@ namespace SyveRio.Views
                 // -6 top padding.
                 if(!IsFirstOrLast(_odv))
 				{
-                    transitionsView.Margin = MentzThickness.Thickness(4, 4, 0, 0);
+                    transitionsView.Margin = EvletroThickness.Thickness(4, 4, 0, 0);
                 }
                 Children.Add(transitionsView, transitionIndex, 0);
             }
@@ -118,7 +116,7 @@ namespace SyveRio.Views
                 }
                 if (!IsFirstOrLast(_odv))
                 {
-                    assignedStops.Margin = MentzThickness.Thickness(4, 4, 0, 0);
+                    assignedStops.Margin = EvletroThickness.Thickness(4, 4, 0, 0);
                 }
                 layout.Children.Add(assignedStops);
             }

@@ -14,7 +14,7 @@ namespace SyveRio.Views
             label.HorizontalTextAlignment = TextAlignment.Start;
             label.Style = Application.Current.Resources["LabelMediumStyle"] as Style;
             // The 4 px right margin keeps wrapped text clear of whatever follows it in the row.
-            label.Margin = MentzThickness.Thickness(0, 0, 4, 0);
+            label.Margin = EvletroThickness.Thickness(0, 0, 4, 0);
             label.LineBreakMode = LineBreakMode.WordWrap;
             label.SetAutomationProperties("OdvView.Label.PointName");
             // The bound property name must match the binding context exactly. A mismatch leaves

@@ -187,13 +187,13 @@ namespace SyveRio.Views
             if (trip.Tickets.Count > 0)
             {
                 Label summaryFaresLabel = new Label { Text = "FARES SUMMARY" };
-                summaryFaresLabel.Margin = MentzThickness.Thickness(10, 10, 0, 10);
+                summaryFaresLabel.Margin = EvletroThickness.Thickness(10, 10, 0, 10);
 
                 // This only positions mainGrid within its own parent grid, if it has one.
                 mainGrid.SetValue(Grid.ColumnProperty, 0);
                 mainGrid.SetValue(Grid.RowProperty, 0);
 
-                Image icon = new Image { HeightRequest = 20, WidthRequest = 20, Margin = MentzThickness.Thickness(20, 10, 5, 10), Source = ImageHelper.GetImageSource("shopping_cart") };
+                Image icon = new Image { HeightRequest = 20, WidthRequest = 20, Margin = EvletroThickness.Thickness(20, 10, 5, 10), Source = ImageHelper.GetImageSource("shopping_cart") };
                 icon.SetValue(Grid.ColumnProperty, 0);
                 icon.SetValue(Grid.RowProperty, 0);
                 faresGrid.Children.Add(icon);
@@ -207,7 +207,7 @@ namespace SyveRio.Views
                     if (leapCard != null)
                     {
                         faresGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-                        Image leapIcon = new Image { HeightRequest = 20, WidthRequest = 50, Margin = MentzThickness.Thickness(0, 10, 5, 10), Source = ImageHelper.GetImageSource("leap") };
+                        Image leapIcon = new Image { HeightRequest = 20, WidthRequest = 50, Margin = EvletroThickness.Thickness(0, 10, 5, 10), Source = ImageHelper.GetImageSource("leap") };
                         // Column positions are fixed: icon 0, smart-card logo 1, smart-card fare
                         // 2, cash 3. Without a smart-card fare, cash still goes to column 3 while
                         // only two columns are defined.
@@ -217,7 +217,7 @@ namespace SyveRio.Views
 
                         faresGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
                         Label leapLabel = new Label { Text = leapCard.FormattedFare };
-                        leapLabel.Margin = MentzThickness.Thickness(0, 10, 5, 10);
+                        leapLabel.Margin = EvletroThickness.Thickness(0, 10, 5, 10);
                         leapLabel.SetValue(Grid.ColumnProperty, 2);
                         leapLabel.SetValue(Grid.RowProperty, 0);
                         faresGrid.Children.Add(leapLabel);
@@ -226,7 +226,7 @@ namespace SyveRio.Views
                     {
                         faresGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
                         Label cashLabel = new Label { Text = "Cash " + cashFare.FormattedFare };
-                        cashLabel.Margin = MentzThickness.Thickness(0, 10, 5, 10);
+                        cashLabel.Margin = EvletroThickness.Thickness(0, 10, 5, 10);
                         cashLabel.SetValue(Grid.ColumnProperty, 3);
                         cashLabel.SetValue(Grid.RowProperty, 0);
                         faresGrid.Children.Add(cashLabel);
@@ -244,12 +244,12 @@ namespace SyveRio.Views
                 // Clears anything added earlier so the icon is not duplicated.
                 faresGrid.Children.Clear();
 
-                Image icon = new Image { HeightRequest = 20, WidthRequest = 20, Margin = MentzThickness.Thickness(0, 10, 5, 10), Source = ImageHelper.GetImageSource("shopping_cart") };
+                Image icon = new Image { HeightRequest = 20, WidthRequest = 20, Margin = EvletroThickness.Thickness(0, 10, 5, 10), Source = ImageHelper.GetImageSource("shopping_cart") };
                 icon.SetValue(Grid.ColumnProperty, 0);
                 icon.SetValue(Grid.RowProperty, 0);
                 faresGrid.Children.Add(icon);
 
-                Label pricePleaseCallHelpLineLabel = new Label { Margin = MentzThickness.Thickness(0, 10, 5, 10), Text = I18n.Get("Tickets.PartialFaresAvailable") };
+                Label pricePleaseCallHelpLineLabel = new Label { Margin = EvletroThickness.Thickness(0, 10, 5, 10), Text = I18n.Get("Tickets.PartialFaresAvailable") };
                 pricePleaseCallHelpLineLabel.SetValue(Grid.ColumnProperty, 1);
                 pricePleaseCallHelpLineLabel.SetValue(Grid.RowProperty, 0);
                 faresGrid.Children.Add(pricePleaseCallHelpLineLabel);
@@ -489,7 +489,7 @@ namespace SyveRio.Views
 
                     if (AppConfig.Instance.TripView_ShowShoppingCartIcon)
                     {
-                        Image alertImage = new Image { Source = ImageHelper.GetImageSource("shopping_cart", true), VerticalOptions = LayoutOptions.Center , HeightRequest = 20, WidthRequest = 20, Margin = MentzThickness.Thickness(4, 0, 0, 0)};
+                        Image alertImage = new Image { Source = ImageHelper.GetImageSource("shopping_cart", true), VerticalOptions = LayoutOptions.Center , HeightRequest = 20, WidthRequest = 20, Margin = EvletroThickness.Thickness(4, 0, 0, 0)};
                         alertImage.SetAutomationProperties("TicketInfo.Image.ShoppingCart");
                         ticketInfoLayout.Children.Add(alertImage);
                     }

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace Com.Evletro.VelnoLin.Resources {
-	[XamlFilePathAttribute("Resources\\Styles_XF.xaml")]
 	public partial class Styles_XF : ResourceDictionary {
 		/// <summary>
 		/// Builds the colour and style entries that App merges over the shared defaults.

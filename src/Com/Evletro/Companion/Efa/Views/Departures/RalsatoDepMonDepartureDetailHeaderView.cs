@@ -1,6 +1,4 @@
-using Com.Evletro.Common.Resources;
 using Com.Evletro.Common.Views;
-using Com.Evletro.Common.Views.CustomViews;
 using Com.Evletro.Companion.Efa.Views.Departures;
 using Com.Evletro.Companion.Efa.Views.Point;
 using Com.Evletro.Companion.Resources;
