@@ -184,7 +184,7 @@ namespace PlatformHost
         }
 
         /// <summary>The icon name an image source was made from (the embedded resource it reads).</summary>
-        private static string ImageName(ImageSource source)
+        public static string ImageName(ImageSource source)
         {
             string name = source is FileImageSource file ? file.File : FindString((source as StreamImageSource)?.Stream, 3) ?? "?";
             name = name.EndsWith(".png") ? name.Substring(0, name.Length - 4) : name;

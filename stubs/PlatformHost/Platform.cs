@@ -15,26 +15,27 @@ namespace PlatformHost
     public class Platform : SynchronizationContext, IPlatformServices
     {
         private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
-        private readonly Thread _mainThread = Thread.CurrentThread;
+        private Thread _mainThread;
         private int _operations;
 
         /// <summary>Links the app asked the platform to open.</summary>
         public event Action<Uri> UriOpened;
 
-        public static Platform Current { get; private set; }
+        private static Platform _installed;
 
         /// <summary>Makes the calling thread the main thread and installs the platform services.</summary>
         public static Platform Install()
         {
-            if (Current == null)
+            if (_installed == null)
             {
-                Current = new Platform();
-                Device.PlatformServices = Current;
+                _installed = new Platform();
+                Device.PlatformServices = _installed;
                 Device.Info = new HostDeviceInfo();
                 DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
             }
-            SetSynchronizationContext(Current);
-            return Current;
+            _installed._mainThread = Thread.CurrentThread;
+            SetSynchronizationContext(_installed);
+            return _installed;
         }
 
         public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));

@@ -19,9 +19,9 @@ namespace SyveRio.Views
         protected override View GetStopLabel()
         {
             Label stopLabel = (Label)base.GetStopLabel();
-            // Names with at least one comma get formatted spans; a name without a comma is shown
-            // as plain text.
-            if (_currentOdv.FullName.Split(',').Length >=2)
+            // Names of two or three comma parts get formatted spans; any other name is shown as
+            // plain text.
+            if (_currentOdv.FullName.Split(',').Length >=2 && _currentOdv.FullName.Split(',').Length <= 3)
             {
                 // Example: "Main St, Central, Townville" splits into three parts. The first is
                 // bold, the middle is black and the last is grey.
@@ -43,8 +43,7 @@ namespace SyveRio.Views
             // A fresh FormattedString is built on every call, so spans from an earlier call are
             // never appended twice.
             FormattedString = new FormattedString();
-            // Only two or three parts are styled. With four or more parts no spans are added, and
-            // the label gets an empty formatted text.
+            // Only two or three parts are styled; GetStopLabel passes no other name here.
             if (locationFullName.Length == 2)
             {
                 for(int i =0;i <= locationFullName.Length -1; i++)

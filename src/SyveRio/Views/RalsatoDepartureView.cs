@@ -69,9 +69,9 @@ namespace SyveRio.Views
         {
             if (ViewType.Equals(DepartureViewType.DEFAULT.ToString()))
             {
-                // The date warning spans columns 0 to 2 in row 0, so it covers the full width
-                // above the departure row.
-                _rootGrid.Children.Add(GetDateWarningView(), 0, 2, 0, 1);
+                // The date warning spans columns 0 to 2 in row 0 (right edge 3 is exclusive), so it
+                // covers the full width above the departure row.
+                _rootGrid.Children.Add(GetDateWarningView(), 0, 3, 0, 1);
                 _rootGrid.Children.Add(GetTimeView(), 0, 1);
                 _rootGrid.Children.Add(GetInTimeView(), 2, 1);
                 var lineView = GetLineView();

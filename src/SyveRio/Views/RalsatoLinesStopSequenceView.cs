@@ -56,11 +56,14 @@ namespace SyveRio.Views
             }
 
             // The drawing needs the measured row height, so it is added after layout. Each further
-            // size change adds another drawing to the same cell.
+            // size change replaces the earlier drawing in the cell.
+            View drawing = null;
             SizeChanged += (o, e) =>
             {
                 int height = (int)Height;
-                Children.Add(GetDrawing(_odv, height), odvIndex, 0);
+                Children.Remove(drawing);
+                drawing = GetDrawing(_odv, height);
+                Children.Add(drawing, odvIndex, 0);
             };
 
             Children.Add(GetLabelView(), labelIndex, 0);

@@ -164,8 +164,8 @@ namespace SyveRio.Views
         }
 
         /// <summary>
-        /// Builds the detail fare row. Row 1 of mainGrid holds the fares; row 0 is defined but gets
-        /// no child here.
+        /// Builds the detail fare row. Row 1 of mainGrid holds the fares; row 0 holds the "FARES
+        /// SUMMARY" label when summed fares are shown.
         /// </summary>
         public Grid FillTicketSummaryViewForTrip(Trip trip)
         {
@@ -189,9 +189,9 @@ namespace SyveRio.Views
                 Label summaryFaresLabel = new Label { Text = "FARES SUMMARY" };
                 summaryFaresLabel.Margin = EvletroThickness.Thickness(10, 10, 0, 10);
 
-                // This only positions mainGrid within its own parent grid, if it has one.
-                mainGrid.SetValue(Grid.ColumnProperty, 0);
-                mainGrid.SetValue(Grid.RowProperty, 0);
+                // The label heads the fares, in row 0 of mainGrid.
+                summaryFaresLabel.SetValue(Grid.ColumnProperty, 0);
+                summaryFaresLabel.SetValue(Grid.RowProperty, 0);
 
                 Image icon = new Image { HeightRequest = 20, WidthRequest = 20, Margin = EvletroThickness.Thickness(20, 10, 5, 10), Source = ImageHelper.GetImageSource("shopping_cart") };
                 icon.SetValue(Grid.ColumnProperty, 0);
@@ -232,6 +232,7 @@ namespace SyveRio.Views
                         faresGrid.Children.Add(cashLabel);
                     }
                     
+                    mainGrid.Children.Add(summaryFaresLabel);
                     mainGrid.Children.Add(faresGrid);
 
                     return mainGrid;
@@ -304,13 +305,16 @@ namespace SyveRio.Views
             for (int i = 0; i < trip.PartialTripCount; i++)
             {
                 PartialTrip partialTrip = trip.GetPartialTripAt(i);
-                // Next is taken by raw index, so an interchange or walking leg between two legs
-                // counts as the next leg. If it has no tickets, it ends the merge.
+                // Next is the next public-transport leg: an interchange or walking leg between two
+                // legs is skipped, so it does not end the merge.
                 PartialTrip nextPartialTrip = null;
 
-                if (i + 1 < trip.PartialTripCount) 
+                for (int j = i + 1; j < trip.PartialTripCount && nextPartialTrip == null; j++)
                 {
-                    nextPartialTrip = trip.GetPartialTripAt(i + 1);
+                    if (!trip.GetPartialTripAt(j).IsArtificialInterchange && !trip.GetPartialTripAt(j).IsIndividualTransport)
+                    {
+                        nextPartialTrip = trip.GetPartialTripAt(j);
+                    }
                 }
 
                 if (!partialTrip.IsArtificialInterchange && !partialTrip.IsIndividualTransport)
