@@ -32,7 +32,9 @@ namespace VelnoLin.Tests
             }
             Environment.SetEnvironmentVariable("VELNOLIN_SERVER_URL", _serverUrl);
             Platform.Install();
-            return new Host(new App());
+            var host = new Host(new App());
+            host.Screen();
+            return host;
         }
 
         private static void WaitForPort(int port)
