@@ -61,7 +61,10 @@ namespace SyveRio.Views
             SizeChanged += (o, e) =>
             {
                 int height = (int)Height;
-                Children.Remove(drawing);
+                if (drawing != null)
+                {
+                    Children.Remove(drawing);
+                }
                 drawing = GetDrawing(_odv, height);
                 Children.Add(drawing, odvIndex, 0);
             };
