@@ -5,6 +5,7 @@ using Com.Evletro.Common.Profile.File;
 using Com.Evletro.Companion.Efa.Views.Departures;
 using Com.Evletro.Companion.Template.Page;
 using Com.Evletro.Companion.ViewModels.Departures;
+using Com.Evletro.Companion.Views;
 using PlatformHost;
 using SyveRio.ViewModels;
 using SyveRio.Views;
@@ -19,8 +20,12 @@ namespace VelnoLin.Tests
         public void BoardGroupsTheStopsDeparturesWithTheirStates()
         {
             Host host = TestApp.Start();
+            host.Run("tap 1");
+            var input = (OdvInputView)((StackLayout)((ContentPage)host.CurrentPage()).Content).Children[0];
+            Assert.Same(Application.Current.Resources["OdvInputViewSelected"], input.Style);
 
             string board = host.Run("type 1 central");
+            Assert.Same(Application.Current.Resources["OdvInputViewUnselected"], input.Style);
 
             Assert.Contains("Central Station, B (#FF1D4D71)\n180 m", board);
             Assert.Contains("Central Station, A (#FF1D4D71)\n120 m", board);

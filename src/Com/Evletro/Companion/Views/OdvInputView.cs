@@ -17,30 +17,30 @@ namespace Com.Evletro.Companion.Views
         public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
 
-        public Entry Entry { get; }
+        private readonly Entry _entry;
 
         /// <summary>The user finished typing the name.</summary>
         public event EventHandler Completed;
 
         public OdvInputView(string placeholder)
         {
-            Entry = new Entry { Placeholder = placeholder };
-            Entry.SetBinding(Entry.TextColorProperty, new Binding(nameof(TextColor), source: this));
-            Entry.SetBinding(BackgroundColorProperty, new Binding(nameof(InputBackgroundColor), source: this));
-            var frame = new Frame { Content = Entry, Padding = 2, HasShadow = false };
+            _entry = new Entry { Placeholder = placeholder };
+            _entry.SetBinding(Entry.TextColorProperty, new Binding(nameof(TextColor), source: this));
+            _entry.SetBinding(BackgroundColorProperty, new Binding(nameof(InputBackgroundColor), source: this));
+            var frame = new Frame { Content = _entry, Padding = 2, HasShadow = false };
             frame.SetBinding(Frame.BorderColorProperty, new Binding(nameof(BorderColor), source: this));
             Content = frame;
 
-            Entry.Focused += (sender, e) => SetStyle("OdvInputViewSelected");
-            Entry.Unfocused += (sender, e) => SetStyle("OdvInputViewUnselected");
-            Entry.Completed += (sender, e) => Completed?.Invoke(this, EventArgs.Empty);
+            _entry.Focused += (sender, e) => SetStyle("OdvInputViewSelected");
+            _entry.Unfocused += (sender, e) => SetStyle("OdvInputViewUnselected");
+            _entry.Completed += (sender, e) => Completed?.Invoke(this, EventArgs.Empty);
             SetStyle("OdvInputViewUnselected");
         }
 
         public string Text
         {
-            get => Entry.Text;
-            set => Entry.Text = value;
+            get => _entry.Text;
+            set => _entry.Text = value;
         }
 
         private void SetStyle(string key)

@@ -11,22 +11,22 @@ namespace Com.Evletro.Common.Profile.File
     {
         private readonly bool _saveOnChange;
 
-        public string FilePath { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Evletro", "favourites.json");
+        private readonly string _filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Evletro", "favourites.json");
 
         /// <param name="saveOnChange">true: every change is written at once.</param>
         public FileProfileManager(bool saveOnChange)
         {
             _saveOnChange = saveOnChange;
-            if (System.IO.File.Exists(FilePath))
+            if (System.IO.File.Exists(_filePath))
             {
-                Favourites = JsonSerializer.Deserialize<List<FavouriteOdv>>(System.IO.File.ReadAllText(FilePath));
+                Favourites = JsonSerializer.Deserialize<List<FavouriteOdv>>(System.IO.File.ReadAllText(_filePath));
             }
         }
 
         public void Save()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            System.IO.File.WriteAllText(FilePath, JsonSerializer.Serialize(Favourites));
+            Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
+            System.IO.File.WriteAllText(_filePath, JsonSerializer.Serialize(Favourites));
         }
 
         protected override void OnChanged()

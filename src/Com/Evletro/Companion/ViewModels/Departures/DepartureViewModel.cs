@@ -31,7 +31,7 @@ namespace Com.Evletro.Companion.ViewModels.Departures
         public bool IsRealTimeMonitored => Departure.IsRealtimeMonitored && Departure.RealTime.HasValue;
         private DateTime DepartureTime => IsRealTimeMonitored ? Departure.RealTime.Value : Departure.PlannedTime;
         /// <summary>Minutes behind the timetable; 0 when not monitored.</summary>
-        public int Delay => IsRealTimeMonitored ? (int)Math.Round((Departure.RealTime.Value - Departure.PlannedTime).TotalMinutes) : 0;
+        private int Delay => IsRealTimeMonitored ? (int)Math.Round((Departure.RealTime.Value - Departure.PlannedTime).TotalMinutes) : 0;
 
         public string PlannedDepartureTime => Departure.PlannedTime.ToString("HH:mm");
         public string RealtimeDepartureTime => DepartureTime.ToString("HH:mm");
