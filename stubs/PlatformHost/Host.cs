@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Com.Evletro.Common.Efa.Views.Geometry;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -140,6 +141,9 @@ namespace PlatformHost
                 case Label label:
                     string text = label.FormattedText?.ToString() ?? label.Text;
                     if (!string.IsNullOrEmpty(text)) Line(text + (label.TextColor == Color.Default ? "" : " (" + label.TextColor.ToHex() + ")"));
+                    break;
+                case EvletroGeometry drawing:
+                    Line("[drawing " + string.Join(", ", drawing.Geometries.Select(shape => shape.GetType().Name.Replace("Evletro", "").ToLower())) + "]");
                     break;
                 case Image image when image.Source != null:
                     Line("[image " + ImageName(image.Source) + "]");

@@ -20,7 +20,7 @@ namespace Com.Evletro.Common.Efa.Commands
         /// <summary>Path and query below the server URL.</summary>
         protected abstract string PathAndQuery { get; }
 
-        public async Task<TResponse> Execute()
+        public virtual async Task<TResponse> Execute()
         {
             string json = await Client.GetStringAsync(AppConfig.Instance.Efa_ServerUrl.TrimEnd('/') + "/" + PathAndQuery);
             return JsonSerializer.Deserialize<TResponse>(json, JsonOptions);

@@ -21,7 +21,7 @@ namespace Com.Evletro.Common.Efa.Commands
         /// <summary>
         /// The trips; one priced only per leg gets the customizer's whole-trip ticket.
         /// </summary>
-        public new async Task<Responses.TripResponse> Execute()
+        public override async Task<Responses.TripResponse> Execute()
         {
             Responses.TripResponse response = await base.Execute();
             foreach (Trip trip in response.Trips)
