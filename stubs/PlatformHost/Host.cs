@@ -143,7 +143,7 @@ namespace PlatformHost
                     if (!string.IsNullOrEmpty(text)) Line(text + (label.TextColor == Color.Default ? "" : " (" + label.TextColor.ToHex() + ")"));
                     break;
                 case EvletroGeometry drawing:
-                    Line("[drawing " + string.Join(", ", drawing.Geometries.Select(shape => shape.GetType().Name.Replace("Evletro", "").ToLower())) + "]");
+                    Line("[drawing " + string.Join(", ", drawing.Geometries.Select(Shape)) + "]");
                     break;
                 case Image image when image.Source != null:
                     Line("[image " + ImageName(image.Source) + "]");
@@ -171,6 +171,16 @@ namespace PlatformHost
                     break;
             }
             if (_prefix != null && element is View tapped && tapped.GestureRecognizers.Count > 0) Line("(tap)");
+        }
+
+        private static string Shape(EvletroShape shape)
+        {
+            return shape switch
+            {
+                EvletroCircle c => $"circle {c.CenterX},{c.CenterY} r{c.Radius} {c.Color.ToHex()}",
+                EvletroLine l => $"line {l.X1},{l.Y1}-{l.X2},{l.Y2} w{l.Width} {l.Color.ToHex()}",
+                _ => shape.GetType().Name
+            };
         }
 
         /// <summary>Focuses the input, sets its text, completes it and leaves it.</summary>

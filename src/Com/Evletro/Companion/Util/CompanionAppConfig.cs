@@ -8,7 +8,7 @@ namespace Com.Evletro.Companion.Util
     {
         public static new CompanionAppConfig Instance => (CompanionAppConfig)AppConfig.Instance;
 
-        public OpenUriHelper OpenUriHelper { get; set; } = new OpenUriHelper();
+        public OpenUriHelper OpenUriHelper { get; } = new OpenUriHelper();
 
         /// <summary>For each customisable framework view or view model, the app's class to create.</summary>
         public Dictionary<Type, Type> CustomizedClasses { get; } = new Dictionary<Type, Type>();

@@ -23,7 +23,7 @@ namespace Com.Evletro.Common.Profile.File
             }
         }
 
-        public void Save()
+        private void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
             System.IO.File.WriteAllText(_filePath, JsonSerializer.Serialize(Favourites));

@@ -18,13 +18,12 @@ namespace Com.Evletro.Common.Efa.Views.Geometry
 
     public abstract class EvletroShape
     {
+        /// <param name="geometry">The view the shape is drawn in.</param>
         protected EvletroShape(EvletroGeometry geometry, Color color)
         {
-            Geometry = geometry;
             Color = color;
         }
 
-        public EvletroGeometry Geometry { get; }
         public Color Color { get; }
     }
 
