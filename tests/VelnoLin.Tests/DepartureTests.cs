@@ -85,7 +85,7 @@ namespace VelnoLin.Tests
         }
 
         [Fact]
-        public void FavouriteIconFollowsItsLookupOrder()
+        public void FavouriteIconFollowsItsLookupOrderAndNoPointHasNoName()
         {
             TestApp.Start();
             string Icon(FavouriteOdv odv) => Host.ImageName(new RalsatoFavouriteOdvViewModel { FavouriteOdv = odv }.IconSource);
@@ -94,6 +94,7 @@ namespace VelnoLin.Tests
             Assert.Equal("stop_1004", Icon(new FavouriteOdv { MajorMot = 7, CorrespondingLineMotTypeOrCode = 4 }));
             Assert.Equal("leap", Icon(new FavouriteOdv { IconName = "leap" }));
             Assert.Equal("stop", Icon(new FavouriteOdv { IconName = "none" }));
+            Assert.Null(new RalsatoFavouriteOdvViewModel().PointNameWithPlateCode);
         }
 
         [Fact]

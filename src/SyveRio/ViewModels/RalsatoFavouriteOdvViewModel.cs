@@ -39,8 +39,8 @@ namespace SyveRio.ViewModels
 
         /// <summary>
         /// The null check covers both a missing point and a missing plate code; with no point at
-        /// all, FavouriteOdv.Name is still read.
+        /// all, the name is null.
         /// </summary>
-        public string PointNameWithPlateCode => FavouriteOdv?.PlateCode == null ? FavouriteOdv.Name : FavouriteOdv.Name + ", " + FavouriteOdv.PlateCode;
+        public string PointNameWithPlateCode => FavouriteOdv?.PlateCode == null ? FavouriteOdv?.Name : FavouriteOdv.Name + ", " + FavouriteOdv.PlateCode;
     }
 }

@@ -208,9 +208,8 @@ namespace SyveRio.Views
                     {
                         faresGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
                         Image leapIcon = new Image { HeightRequest = 20, WidthRequest = 50, Margin = EvletroThickness.Thickness(0, 10, 5, 10), Source = ImageHelper.GetImageSource("leap") };
-                        // Column positions are fixed: icon 0, smart-card logo 1, smart-card fare
-                        // 2, cash 3. Without a smart-card fare, cash still goes to column 3 while
-                        // only two columns are defined.
+                        // Column positions: icon 0, smart-card logo 1, smart-card fare 2, then cash
+                        // in the last column, 3, or 1 without a smart-card fare.
                         leapIcon.SetValue(Grid.ColumnProperty, 1);
                         leapIcon.SetValue(Grid.RowProperty, 0);
                         faresGrid.Children.Add(leapIcon);
@@ -227,7 +226,7 @@ namespace SyveRio.Views
                         faresGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
                         Label cashLabel = new Label { Text = "Cash " + cashFare.FormattedFare };
                         cashLabel.Margin = EvletroThickness.Thickness(0, 10, 5, 10);
-                        cashLabel.SetValue(Grid.ColumnProperty, 3);
+                        cashLabel.SetValue(Grid.ColumnProperty, faresGrid.ColumnDefinitions.Count - 1);
                         cashLabel.SetValue(Grid.RowProperty, 0);
                         faresGrid.Children.Add(cashLabel);
                     }
@@ -386,11 +385,14 @@ namespace SyveRio.Views
                     }
                 }
             }
-            // When the whole trip collapses to one leg without tickets, the trip-level tickets are
-            // attached to it. The per-leg loops can then price it.
+            // When the whole trip collapses to one leg without tickets, a copy of that leg gets the
+            // trip-level tickets, leaving the trip's own leg unchanged. The per-leg loops can then
+            // price it.
             if (mergedPartialTrips.Count == 1 && mergedPartialTrips[0].Tickets.Count < 1)
             {
                 //trip without tickets
+                PartialTrip partialTrip = mergedPartialTrips[0];
+                mergedPartialTrips[0] = new PartialTrip { Origin = partialTrip.Origin, Destination = partialTrip.Destination, Line = partialTrip.Line };
                 mergedPartialTrips[0].Tickets.AddRange(trip.Tickets);
             }
             return mergedPartialTrips;
