@@ -48,24 +48,24 @@ namespace Com.Evletro.Companion.Efa.Views.Departures
 
         protected virtual View GetDeparturePointView()
         {
-            OdvView ovd = OdvView.CreateInstance();
+            OdvView odvView = OdvView.CreateInstance();
             // Disabled so the stop row is display-only in this header.
-            ovd.IsEnabled = false;
+            odvView.IsEnabled = false;
 
             // Works on a copy so setting MajorMot does not alter the departure's own point.
-            Common.Efa.Basic.Odv deparPoint = _departure.DeparturePoint.Copy();
+            Common.Efa.Basic.Odv departurePoint = _departure.DeparturePoint.Copy();
             // Uses the line's mode as the major mode so the stop icon matches the departing
             // vehicle.
-            deparPoint.MajorMot = _departure.Line.MotTypeOrCode;
+            departurePoint.MajorMot = _departure.Line.MotTypeOrCode;
 
             ViewModels.Point.OdvViewModel model = new ViewModels.Point.OdvViewModel()
             {
-                Odv = deparPoint,
+                Odv = departurePoint,
                 ShowHorizontalSeparator = false
             };
 
-            ovd.BindingContext = model;
-            return ovd;
+            odvView.BindingContext = model;
+            return odvView;
         }
     }
 }
