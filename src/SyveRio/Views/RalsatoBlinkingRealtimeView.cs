@@ -39,13 +39,13 @@ namespace SyveRio.Views
             realtimeImage.SetValue(RowProperty, 0);
             Children.Add(realtimeImage);
 
-            var blinkingRealtimeDot = getBlinkingRealtimeDot();
+            var blinkingRealtimeDot = GetBlinkingRealtimeDot();
             blinkingRealtimeDot.SetValue(ColumnProperty, 1);
             blinkingRealtimeDot.SetValue(RowProperty, 0);
             Children.Add(blinkingRealtimeDot);
         }
 
-        public static View getBlinkingRealtimeDot()
+        public static View GetBlinkingRealtimeDot()
         {
             var blinkingRealtimeDot = new EvletroGeometry
             {

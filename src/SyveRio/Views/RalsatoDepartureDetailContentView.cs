@@ -26,7 +26,7 @@ namespace SyveRio.Views
                 // Example: "Main St, Central, Townville" splits into three parts. The first is
                 // bold, the middle is black and the last is grey.
                 var locationFullName = _currentOdv.FullName.Split(',');
-                GetlocationFullName(locationFullName);
+                GetLocationFullName(locationFullName);
                 stopLabel.FormattedText = FormattedString;
             }
             else
@@ -38,7 +38,7 @@ namespace SyveRio.Views
             return stopLabel;
         }
 
-        private void GetlocationFullName(string[] locationFullName)
+        private void GetLocationFullName(string[] locationFullName)
         {
             // A fresh FormattedString is built on every call, so spans from an earlier call are
             // never appended twice.

@@ -137,13 +137,13 @@ namespace SyveRio.Views
             // This automation id is used for every stop row, not just passed stops.
             _locationName.SetAutomationProperties("LinesStopSequencePage.PassedStops.Label.PointName");
 
-            FormattedString locationFullName = GetlocationFullName();
+            FormattedString locationFullName = GetLocationFullName();
             _locationName.FormattedText = locationFullName;
 
             return _locationName;
         }
 
-        private FormattedString GetlocationFullName()
+        private FormattedString GetLocationFullName()
         {
             FormattedString text = new FormattedString();
             // Gives "Name, PlateCode, PlaceName", or "Name, PlaceName" when there is no plate
