@@ -86,10 +86,10 @@ namespace VelnoLin.Tests
 
             Assert.Same(child, Rules.GetMostImportantTicket(Trip(new[] { child }, Leg())));
             Assert.Same(adult, Rules.GetMostImportantTicket(Trip(new[] { Cash(3), adult, child }, Leg())));
-            var whole = Rules.GetArtificalTicketForTheWholeTrip(Trip(new Ticket[0], Leg(Leap(1), Cash(2)), Walk(), Leg(Cash(1.5))), null).Single();
+            var whole = Rules.GetArtificialTicketForTheWholeTrip(Trip(new Ticket[0], Leg(Leap(1), Cash(2)), Walk(), Leg(Cash(1.5))), null).Single();
             Assert.Equal(2.5, whole.Fare);
             Assert.True(whole.IsArtificialTicket);
-            Assert.Empty(Rules.GetArtificalTicketForTheWholeTrip(Trip(new Ticket[0], Leg(Leap(1)), Leg()), null));
+            Assert.Empty(Rules.GetArtificialTicketForTheWholeTrip(Trip(new Ticket[0], Leg(Leap(1)), Leg()), null));
         }
 
         [Fact]

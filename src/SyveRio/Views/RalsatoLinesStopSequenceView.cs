@@ -71,7 +71,7 @@ namespace SyveRio.Views
 
             Children.Add(GetLabelView(), labelIndex, 0);
 
-            List<int> motsMatchingTransitions = GetTransistionMots(_odv);
+            List<int> motsMatchingTransitions = GetTransitionMots(_odv);
             if(motsMatchingTransitions.Count > 0)
             {
                 View transitionsView = GetTransitionView(motsMatchingTransitions);

@@ -268,7 +268,7 @@ namespace SyveRio.Views
         /// Only "ADULT" tickets count here, while the summaries above take any person except
         /// "CHILD". On equal fares, the first ticket found wins. Returns null when nothing matches.
         /// </summary>
-        protected Ticket GetCheapestSingelOrLeapTicket(List<Ticket> tickets)
+        protected Ticket GetCheapestSingleOrLeapTicket(List<Ticket> tickets)
         {
             Ticket cheapestTicket = null;
             foreach (Ticket ticket in tickets)
@@ -565,7 +565,7 @@ namespace SyveRio.Views
             }
             else
             {
-                ticket = GetCheapestSingelOrLeapTicket(trip.Tickets);
+                ticket = GetCheapestSingleOrLeapTicket(trip.Tickets);
             }
             return ticket;
         }
@@ -574,7 +574,7 @@ namespace SyveRio.Views
         /// Builds one artificial whole-trip ticket by summing the cheapest adult fare of each
         /// fare-bearing merged leg. The partialTripTickets argument is not read.
         /// </summary>
-        public override List<Ticket> GetArtificalTicketForTheWholeTrip(Trip trip, Dictionary<int, List<Ticket>> partialTripTickets)
+        public override List<Ticket> GetArtificialTicketForTheWholeTrip(Trip trip, Dictionary<int, List<Ticket>> partialTripTickets)
         {
             List<Ticket> artificialTickets = new List<Ticket>();
             // The empty ticket comes from the configured customizer, not from this instance, so an
@@ -585,7 +585,7 @@ namespace SyveRio.Views
             {
                 if (!partialTrip.IsArtificialInterchange && !partialTrip.IsIndividualTransport)
                 {
-                    Ticket defaultTicket = GetCheapestSingelOrLeapTicket(partialTrip.Tickets);
+                    Ticket defaultTicket = GetCheapestSingleOrLeapTicket(partialTrip.Tickets);
                     if (defaultTicket == null)
                     {
                         // If any public-transport leg has no adult smart-card or single fare, an
@@ -603,7 +603,7 @@ namespace SyveRio.Views
         }
 
         /// <summary>
-        /// Same summing as GetArtificalTicketForTheWholeTrip, but it returns null on a missing fare
+        /// Same summing as GetArtificialTicketForTheWholeTrip, but it returns null on a missing fare
         /// and does not mark the ticket as artificial.
         /// </summary>
         private Ticket CreateTripTicketForTrip(Trip trip)
@@ -615,7 +615,7 @@ namespace SyveRio.Views
             {
                 if (!partialTrip.IsArtificialInterchange && !partialTrip.IsIndividualTransport)
                 {
-                    Ticket defaultTicket = GetCheapestSingelOrLeapTicket(partialTrip.Tickets);
+                    Ticket defaultTicket = GetCheapestSingleOrLeapTicket(partialTrip.Tickets);
                     if (defaultTicket == null)
                     {
                         return null;

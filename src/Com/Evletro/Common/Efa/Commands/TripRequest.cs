@@ -36,7 +36,7 @@ namespace Com.Evletro.Common.Efa.Commands
                 }
                 if (trip.Tickets.Count == 0 && partialTripTickets.Count > 0)
                 {
-                    trip.Tickets.AddRange(AppConfig.Instance.Ticketing_Customizer.GetArtificalTicketForTheWholeTrip(trip, partialTripTickets));
+                    trip.Tickets.AddRange(AppConfig.Instance.Ticketing_Customizer.GetArtificialTicketForTheWholeTrip(trip, partialTripTickets));
                 }
             }
             return response;

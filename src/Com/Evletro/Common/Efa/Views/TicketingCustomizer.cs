@@ -15,7 +15,7 @@ namespace Com.Evletro.Common.Efa.Views
         public abstract Ticket GetMostImportantTicket(Trip trip);
 
         /// <summary>Tickets for the whole trip built from the fares of its legs (leg index to tickets).</summary>
-        public abstract List<Ticket> GetArtificalTicketForTheWholeTrip(Trip trip, Dictionary<int, List<Ticket>> partialTripTickets);
+        public abstract List<Ticket> GetArtificialTicketForTheWholeTrip(Trip trip, Dictionary<int, List<Ticket>> partialTripTickets);
 
         public abstract Layout<View> GetTicketInfoForTripOverview(Trip trip, ICommand ticketButtonClickedCommand);
 

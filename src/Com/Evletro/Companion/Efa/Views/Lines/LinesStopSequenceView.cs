@@ -52,7 +52,7 @@ namespace Com.Evletro.Companion.Efa.Views.Lines
         }
 
         /// <summary>The modes served at the stop other than the line's own.</summary>
-        protected List<int> GetTransistionMots(Odv odv)
+        protected List<int> GetTransitionMots(Odv odv)
         {
             return odv.AvailableMotsOfAssignedStops.Where(mot => mot != _line.MotTypeOrCode).ToList();
         }
