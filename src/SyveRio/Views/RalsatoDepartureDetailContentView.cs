@@ -11,7 +11,7 @@ namespace SyveRio.Views
 
     public class RalsatoDepartureDetailContentView : DepartureDetailContentView
     {
-        private Xamarin.Forms.FormattedString FormattedString = new Xamarin.Forms.FormattedString();
+        private FormattedString _formattedString = new FormattedString();
         public RalsatoDepartureDetailContentView(Departure departure) : base(departure)
         {
         }
@@ -27,7 +27,7 @@ namespace SyveRio.Views
                 // bold, the middle is black and the last is grey.
                 var locationFullName = _currentOdv.FullName.Split(',');
                 GetLocationFullName(locationFullName);
-                stopLabel.FormattedText = FormattedString;
+                stopLabel.FormattedText = _formattedString;
             }
             else
             {
@@ -42,7 +42,7 @@ namespace SyveRio.Views
         {
             // A fresh FormattedString is built on every call, so spans from an earlier call are
             // never appended twice.
-            FormattedString = new FormattedString();
+            _formattedString = new FormattedString();
             // Only two or three parts are styled; GetStopLabel passes no other name here.
             if (locationFullName.Length == 2)
             {
@@ -52,11 +52,11 @@ namespace SyveRio.Views
                     {
                         // The comma removed by Split is put back after the bold part. Any leading
                         // space from the source is kept in the following part.
-                        FormattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold });
+                        _formattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black, FontAttributes = FontAttributes.Bold });
                     }
                     else if (i == 1)
                     {
-                        FormattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
+                        _formattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
                     }
                    
                 }
@@ -67,15 +67,15 @@ namespace SyveRio.Views
                 {
                     if (i == 0)
                     {
-                        FormattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black,FontAttributes = FontAttributes.Bold });
+                        _formattedString.Spans.Add(new Span { Text = locationFullName[i]+", ", ForegroundColor = Color.Black,FontAttributes = FontAttributes.Bold });
                     }
                     else if(i ==1)
                     {
-                        FormattedString.Spans.Add(new Span { Text = locationFullName[i] + ", ", ForegroundColor = Color.Black });
+                        _formattedString.Spans.Add(new Span { Text = locationFullName[i] + ", ", ForegroundColor = Color.Black });
                     }else if (i == 2)
                     {
                         // The last part is greyed as the locality.
-                        FormattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
+                        _formattedString.Spans.Add(new Span { Text = locationFullName[i], ForegroundColor = Color.Gray });
                     }
                 }
             }

@@ -113,7 +113,7 @@ namespace SyveRio.Views
                 foreach (var mot in _odv.AvailableMotsOfAssignedStops)
                 {
                     // Image names follow "mot_" plus the mode number, e.g. mode 5 gives "mot_5".
-                    Image image = new Image { Source = ImageHelper.GetImageSource("mot_" + mot.ToString(), true) };
+                    Image image = new Image { Source = ImageHelper.GetImageSource("mot_" + mot, true) };
                     image.HeightRequest = 20;
                     image.WidthRequest = 20;
                     image.VerticalOptions = LayoutOptions.Center;
@@ -137,8 +137,7 @@ namespace SyveRio.Views
             // This automation id is used for every stop row, not just passed stops.
             _locationName.SetAutomationProperties("LinesStopSequencePage.PassedStops.Label.PointName");
 
-            FormattedString locationFullName = GetLocationFullName();
-            _locationName.FormattedText = locationFullName;
+            _locationName.FormattedText = GetLocationFullName();
 
             return _locationName;
         }
